@@ -174,7 +174,7 @@ public class MenusManager : MonoBehaviour {
         rewardedVideoPanel.SetActive(false);
         congratulationsPanel.SetActive(true);
         yield return new WaitForSeconds(3);
-        congratulationsPanel.SetActive(true);
+        congratulationsPanel.SetActive(false);
 
     }
 
