@@ -49,6 +49,7 @@ public static class Program {
 			Engine.SetKey (key, true);
 			Engine.Frame (FrameTime);
 			Engine.SetKey (key, false);
+			Engine.Frame (FrameTime);
 			break;
 		case "enter":
 		case "exit":

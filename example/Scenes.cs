@@ -86,6 +86,7 @@ public static class Scenes {
 		game.levelCompletedAudio = new AudioClip ("LevelCompleted");
 		game.levelFailedAudio = new AudioClip ("LevelFailed");
 		game.countdownAudio = new AudioClip ("Countdown");
+		game.isMusicOn = true;
 		game.rccCameraScript = Make<RCC_Camera> ("MainCamera");
 
 		// The cars' root is tagged Vehicle, each car Player, each body Vehicle; car 0 is also the bus.
@@ -168,9 +169,15 @@ public static class Scenes {
 			parking.levelMech = stop;
 			parking.triggerNo = i;
 		}
-		stop.passenger1 = Make<Animator> ("Passenger1", stop.gameObject).gameObject;
-		stop.passenger2 = Make<Animator> ("Passenger2", stop.gameObject).gameObject;
-		stop.passenger3 = Make<Animator> ("Passenger3", stop.gameObject).gameObject;
+		var passengers = new GameObject [3];
+		for (int i = 0; i < 3; i++) {
+			passengers [i] = Make<Animator> ("Passenger" + (i + 1), stop.gameObject).gameObject;
+			passengers [i].AddComponent<BoxCollider> ();
+			passengers [i].AddComponent<Passenger> ().levelMech = stop;
+		}
+		stop.passenger1 = passengers [0];
+		stop.passenger2 = passengers [1];
+		stop.passenger3 = passengers [2];
 
 		var destination = Make<DestinationMechanics> ("Destination", active: false);
 		stop.passDestination = destination.gameObject;

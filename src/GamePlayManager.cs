@@ -124,9 +124,11 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public void BusKinematicTrue(){
+		selectedCharacter [playerIndex].GetComponent<Rigidbody> ().isKinematic = true;
 	}
 
 	public void BusKinematicFalse(){
+		selectedCharacter [playerIndex].GetComponent<Rigidbody> ().isKinematic = false;
 	}
 
 	public void LevelSelection(){
@@ -163,6 +165,8 @@ public class GamePlayManager : MonoBehaviour {
 	}
 
 	public void MusicToggle(){
+		isMusicOn = !isMusicOn;
+		AudioListener.volume = isMusicOn ? 1f : 0f;
 	}
 
 	public void HomeButtonPressed(){
@@ -362,7 +366,7 @@ public class GamePlayManager : MonoBehaviour {
             }
             else
             {
-                if (PlayerPrefs.GetInt("LevelsUnlocked") > 9)
+                if (PlayerPrefs.GetInt("LevelsUnlocked") >= 9)
                 {
                     SceneManager.LoadScene("MainMenu");
                 }
@@ -377,7 +381,7 @@ public class GamePlayManager : MonoBehaviour {
             }
             else
             {
-                if (PlayerPrefs.GetInt("TimedLevelsUnlocked") > 9)
+                if (PlayerPrefs.GetInt("TimedLevelsUnlocked") >= 9)
                 {
                     SceneManager.LoadScene("MainMenu");
                 }

@@ -17,6 +17,7 @@ public abstract class SceneTest {
 			Scenes.Add ();
 		PlayerPrefs.DeleteAll ();
 		Time.timeScale = 1f;
+		AudioListener.volume = 1f;
 		Engine.quit = false;
 		Console.SetOut (log);
 	}
