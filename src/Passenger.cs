@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A passenger walking to the bus boards it when the bus collider touches it: the bus stop counts
-/// it once, and the passenger leaves the scene.
+/// it once, and the passenger is hidden.
 /// </summary>
 public class Passenger : MonoBehaviour {
 

@@ -5,10 +5,10 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
+	public enum ProductType { Consumable, NonConsumable }
 	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum InitializationFailureReason { PurchasingUnavailable }
+	public enum PurchaseFailureReason { PaymentDeclined }
 
 	public interface IPurchasingModule { }
 	public interface IExtensionProvider { }
@@ -31,15 +31,14 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; }
 		public string storeSpecificId { get { return id; } }
-		public ProductType type { get; }
-		public ProductDefinition (string id, ProductType type) { this.id = id; this.type = type; }
+		public ProductDefinition (string id) { this.id = id; }
 	}
 
 	public class Product
 	{
 		public ProductDefinition definition { get; }
 		public bool availableToPurchase { get { return true; } }
-		public Product (string id, ProductType type) { definition = new ProductDefinition (id, type); }
+		public Product (string id) { definition = new ProductDefinition (id); }
 	}
 
 	public class ProductCollection
@@ -62,10 +61,10 @@ namespace UnityEngine.Purchasing
 	public class ConfigurationBuilder
 	{
 		internal readonly ProductCollection products = new ProductCollection ();
-		public static ConfigurationBuilder Instance (IPurchasingModule first, params IPurchasingModule [] rest) { return new ConfigurationBuilder (); }
+		public static ConfigurationBuilder Instance (IPurchasingModule module) { return new ConfigurationBuilder (); }
 		public ConfigurationBuilder AddProduct (string id, ProductType type)
 		{
-			products.all.Add (new Product (id, type));
+			products.all.Add (new Product (id));
 			return this;
 		}
 	}

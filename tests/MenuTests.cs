@@ -87,7 +87,7 @@ public class MenuTests : SceneTest {
 		Assert.False (Find ("PlayerCar0").activeSelf);
 
 		Load ("MainMenu");
-		Get<IAPManager> ("IAPManager").ProcessPurchase (new PurchaseEventArgs (new Product (IAPManager.PRODUCT_UNLOCK_ALL, ProductType.NonConsumable)));
+		Get<IAPManager> ("IAPManager").ProcessPurchase (new PurchaseEventArgs (new Product (IAPManager.PRODUCT_UNLOCK_ALL)));
 		Run ("call Players ToggleRight");
 		Assert.Equal ("Class A", Get<Text> ("PlayerName").text);
 		Assert.True (Find ("SelectButton").activeSelf);

@@ -5,7 +5,7 @@ using Xunit;
 public class PurchaseTests : SceneTest {
 
 	static PurchaseEventArgs Paid (string productId) {
-		return new PurchaseEventArgs (new Product (productId, ProductType.NonConsumable));
+		return new PurchaseEventArgs (new Product (productId));
 	}
 
 	[Fact]
