@@ -104,6 +104,7 @@ public static class Scenes {
 		Make<BoxCollider> ("SportsCar");
 
 		game.AICars = Make ("AICars");
+		Make<BoxCollider> ("AIBody", game.AICars);
 		game.timedLevels = new [] { Make ("AICar0", game.AICars, false), Make ("AICar1", game.AICars, false), Make ("AICar2", game.AICars, false) };
 		game.AIWaypoints = Make ("AIWaypoints");
 		game.controls = Make ("Controls");

@@ -23,15 +23,12 @@ public class FinishRace : MonoBehaviour
             myCounter += 1;
             lapsText.text = "LAPS: " + myCounter + "/" + levelCounter;
         }
-        // Checked on every entry by any collider, so once the count is reached later triggers call
-        // preLevelCompleted again.
-        if(myCounter == levelCounter)
+        if(other.name == "PlayerBody" && myCounter == levelCounter)
         {
             gamePlayManager.preLevelCompleted();
         }
-        else if (other.name == "AIBody" && myCounter == levelCounter)
+        else if (other.name == "AIBody" && myCounter < levelCounter)
         {
-            // Runs only when the counts differ, so the myCounter test makes it never true.
             gamePlayManager.LevelFailed();
         }
     }

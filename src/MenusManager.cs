@@ -178,7 +178,7 @@ public class MenusManager : MonoBehaviour {
 
     }
 
-    void CongratulationsPanelOkayPressed()
+    public void CongratulationsPanelOkayPressed()
     {
         congratulationsPanel.SetActive(false);
     }

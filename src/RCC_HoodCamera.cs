@@ -16,7 +16,7 @@ public class RCC_HoodCamera : MonoBehaviour {
 	IEnumerator FixShakeDelayed (){
 
 		if(!GetComponent<Rigidbody>())
-		yield return null;
+		yield break;
 
 		// Interpolation is turned off for exactly one physics step and then restored to
 		// Interpolate.

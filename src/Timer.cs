@@ -45,7 +45,7 @@ public class Timer : MonoBehaviour {
         timerLabel.text = string.Format("{0:00} : {1:00}", Mathf.Floor(minutes), Mathf.Floor(seconds));
 
 
-        // True under 10 seconds remaining. timerBool makes the looping tick start only once.
+        // True under 10 seconds remaining. timerBool makes the looping tick start once, and again after a time bonus.
         if (minutes < 1 && seconds < 10)
         {
 
@@ -82,6 +82,8 @@ public class Timer : MonoBehaviour {
             
             audio.clip = powerUp;
             audio.Play();
+            audio.loop = false;
+            timerBool = true;
             time += 10;
         }
     }

@@ -83,14 +83,19 @@ public class LevelTests : SceneTest {
 		Load ("Level");
 		Run ("enter FinishLine SportsCar", "enter FinishLine PlayerBody");
 		Assert.Equal ("LAPS: 1/2", Get<Text> ("LapsText").text);
-		Run ("exit FinishLine PlayerBody", "enter FinishLine PlayerBody", "wait 1.9");
+		Run ("exit FinishLine PlayerBody", "enter FinishLine PlayerBody", "wait 0.5", "enter FinishLine AIBody", "wait 1.4");
 		Assert.False (Find ("LevelCompletedPanel").activeSelf);
 		Run ("wait 0.2");
 		Assert.True (Find ("LevelCompletedPanel").activeSelf);
 		Assert.Equal (2, PlayerPrefs.GetInt ("LevelsUnlocked"));
+		Run ("call GamePlayManager ResumeGame", "wait 1");
+		Assert.Equal (1, Count ("[ad]"));
+		Assert.False (Find ("LevelFailedPanel").activeSelf);
 		Run ("call GamePlayManager NextButtonOnLevelCompleted");
 		Assert.Equal (2, PlayerPrefs.GetInt ("LevelSelected"));
 		Assert.Equal ("Laps: 0/1", Get<Text> ("LapsText").text);
+		Run ("enter FinishLine AIBody");
+		Assert.True (Find ("LevelFailedPanel").activeSelf);
 	}
 
 	[Theory]
@@ -120,7 +125,9 @@ public class LevelTests : SceneTest {
 		Run ("enter PowerUp PlayerBody");
 		Assert.False (Find ("PowerUp").activeSelf);
 		Assert.InRange (Get<Timer> ("Timer").time, 19f, 20f);
+		Assert.False (Get<AudioSource> ("Timer").loop);
 		Run ("wait 18");
+		Assert.Equal (2, Count ("[sound] TimerTick"));
 		Assert.False (Find ("LevelFailedPanel").activeSelf);
 		Run ("wait 0.5");
 		Assert.True (Find ("LevelFailedPanel").activeSelf);

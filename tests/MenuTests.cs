@@ -121,6 +121,8 @@ public class MenuTests : SceneTest {
 		Assert.True (Find ("CongratulationsPanel").activeSelf);
 		Run ("wait 0.2");
 		Assert.False (Find ("CongratulationsPanel").activeSelf);
+		Run ("call MenusManager ShowCongratsPanel", "call MenusManager CongratulationsPanelOkayPressed");
+		Assert.False (Find ("CongratulationsPanel").activeSelf);
 	}
 
 	[Fact]
