@@ -99,8 +99,7 @@ public class GamePlayManager : MonoBehaviour {
 
 	}
 
-	IEnumerator CountdownTimer(int c){
-		int count = c;
+	IEnumerator CountdownTimer(int count){
 		while (count > 0) { 
 			countdownTimer.text = count.ToString ();
 			audio.PlayOneShot (countdownAudio, 1f);
